@@ -225,7 +225,7 @@ namespace QuickSync
         private void QuickSyncMain_FormClosing(object sender, FormClosingEventArgs e)
         {
             // A close during a run asks first. When idle, the application ends straight away
-            // through Exit.
+            // through Exit, unless this close already comes from Application.Exit.
             if (ApplicationSettings.IsBusy)
             {
                 DialogResult _result = MessageBox.Show("The application is currently in a syncronisation, do you wish to close the application?", "Application Busy", MessageBoxButtons.YesNo);
@@ -237,7 +237,7 @@ namespace QuickSync
                     SetApplicationToFinishOnClosing(e);
                 }
             }
-            else
+            else if (e.CloseReason != CloseReason.ApplicationExitCall)
             {
                 Exit();
             }
@@ -1569,8 +1569,8 @@ namespace QuickSync
                 if (!File.Exists(_source)) // Missing a file.
                 {
                     // When the source path is missing, the existing destination is passed to
-                    // CopyFile as the copy source, with Answer.No and no backup path.
-                    bool _copySuccessful = CopyFile(ref total, _destination, _source, Statics.Answer.No, string.Empty, false);
+                    // CopyFile as the copy source, with Answer.Yes (nothing to overwrite) and no backup path.
+                    bool _copySuccessful = CopyFile(ref total, _destination, _source, Statics.Answer.Yes, string.Empty, false);
                     if (_copySuccessful)
                     {
                         File.SetCreationTime(_source, File.GetCreationTime(_destination));
@@ -1581,8 +1581,8 @@ namespace QuickSync
                 else if (!File.Exists(_destination)) // Missing a file.
                 {
                     // When the destination path is missing, the source is passed as the copy
-                    // source, with Answer.No and no backup path.
-                    bool _copySuccessful = CopyFile(ref total, _source, _destination, Statics.Answer.No, string.Empty, false);
+                    // source, with Answer.Yes and no backup path.
+                    bool _copySuccessful = CopyFile(ref total, _source, _destination, Statics.Answer.Yes, string.Empty, false);
                     if (_copySuccessful)
                     {
                         File.SetCreationTime(_destination, File.GetCreationTime(_source));
@@ -1784,8 +1784,8 @@ namespace QuickSync
                     if (!File.Exists(_source + _filesToSync[i])) // Missing a file.
                     {
                         // When the source file is missing, the destination copy is passed to
-                        // CopyFile as the copy source, with Answer.No and no backup.
-                        bool _copySuccessful = CopyFile(ref total, _destination + _filesToSync[i], _source + _filesToSync[i], Statics.Answer.No, string.Empty, false);
+                        // CopyFile as the copy source, with Answer.Yes (nothing to overwrite) and no backup.
+                        bool _copySuccessful = CopyFile(ref total, _destination + _filesToSync[i], _source + _filesToSync[i], Statics.Answer.Yes, string.Empty, false);
                         if (_copySuccessful)
                         {
                             File.SetCreationTime(_source + _filesToSync[i], File.GetCreationTime(_destination + _filesToSync[i]));
@@ -1796,8 +1796,8 @@ namespace QuickSync
                     else if (!File.Exists(_destination + _filesToSync[i])) // Missing a file.
                     {
                         // When the destination file is missing, the source is passed as the copy
-                        // source, with Answer.No and no backup.
-                        bool _copySuccessful = CopyFile(ref total, _source + _filesToSync[i], _destination + _filesToSync[i], Statics.Answer.No, string.Empty, false);
+                        // source, with Answer.Yes and no backup.
+                        bool _copySuccessful = CopyFile(ref total, _source + _filesToSync[i], _destination + _filesToSync[i], Statics.Answer.Yes, string.Empty, false);
                         if (_copySuccessful)
                         {
                             File.SetCreationTime(_destination + _filesToSync[i], File.GetCreationTime(_source + _filesToSync[i]));
@@ -1983,7 +1983,7 @@ namespace QuickSync
         private bool BinaryMatches(string _source, string _destination)
         {
             FileStream _sourceFileStream = new FileStream(_source, FileMode.Open, FileAccess.Read);
-            FileStream _destinationFileStream = new FileStream(_source, FileMode.Open, FileAccess.Read);
+            FileStream _destinationFileStream = new FileStream(_destination, FileMode.Open, FileAccess.Read);
 
             bool _matches = true;
 
