@@ -133,12 +133,14 @@ namespace QuickSync
             this.tsmiSettings.Name = "tsmiSettings";
             this.tsmiSettings.Size = new System.Drawing.Size(159, 22);
             this.tsmiSettings.Text = "Settings";
+            this.tsmiSettings.Click += new System.EventHandler(this.btnSettings_Click);
             // 
             // tsmiSyncronisations
             // 
             this.tsmiSyncronisations.Name = "tsmiSyncronisations";
             this.tsmiSyncronisations.Size = new System.Drawing.Size(159, 22);
             this.tsmiSyncronisations.Text = "Syncronisations";
+            this.tsmiSyncronisations.Click += new System.EventHandler(this.btnSynchronisations_Click);
             // 
             // tsmiSyncroniseNow
             // 

@@ -2,7 +2,7 @@
  * Shows two Yes/Ask/No lists, preselects each from the shared values in Statics.Synchronisations,
  * and writes the chosen answers back to those values on Save. The constructor fills both lists,
  * selects the stored answers, then keeps the main window so the save handler can post a status
- * there before closing. Item text links the lists to Statics.Answer: ToString on load, Enum.Parse
+ * there before closing. Save also writes both answers to the config file. Item text links the lists to Statics.Answer: ToString on load, Enum.Parse
  * on save.
  */
 using System;
@@ -177,6 +177,7 @@ namespace QuickSync
         {
             Statics.Synchronisations.SynchroniseOnDrop = (Statics.Answer)Enum.Parse(typeof(Statics.Answer), cbSyncOnDrop.SelectedItem.ToString());
             Statics.Synchronisations.DropBackupPath = (Statics.Answer)Enum.Parse(typeof(Statics.Answer), cbSupplyBackupPath.SelectedItem.ToString());
+            Statics.Synchronisations.Save();
 
             Main.UpdateStatusLabel("Settings Saved...", string.Empty);
 

@@ -299,9 +299,10 @@ namespace QuickSync
         /// <param name="e"></param>
         private void btnDelete_Click(object sender, EventArgs e)
         {
-            // The flag is set before the confirmation dialog, so it is raised even when the user
-            // answers No.
-            Main.ApplicationSettings.FinishOperation = true;
+            // A run that is going is cancelled before the confirmation dialog, even when the user
+            // answers No. When idle the flag stays down, since only the end of a run lowers it.
+            if (Main.ApplicationSettings.IsBusy)
+                Main.ApplicationSettings.FinishOperation = true;
 
             Synchronisation synchronisation = null;
             SynchronisationSetting synchronisationSetting = null;
@@ -484,6 +485,7 @@ namespace QuickSync
                         case BrosweType.Source:
                             tbSource.Text = ofdSelectFile.FileName;
                             setting.Source = ofdSelectFile.FileName;
+                            ChangeNodeName(setting.Source);
                             setting.Save();
                             break;
                         case BrosweType.Destination:
@@ -508,6 +510,7 @@ namespace QuickSync
                         case BrosweType.Source:
                             tbSource.Text = fbdSelectFolder.SelectedPath;
                             setting.Source = fbdSelectFolder.SelectedPath;
+                            ChangeNodeName(setting.Source);
                             setting.Save();
                             break;
                         case BrosweType.Destination:
@@ -531,8 +534,8 @@ namespace QuickSync
 
         /// <summary>
         /// Renames the selected node. Because node text is the key SelectedRoot uses, callers must
-        /// change the model name at the same time, as HandleSynchronisation and SaveSynchronisation
-        /// do.
+        /// change the model name or setting source at the same time, as HandleSynchronisation,
+        /// SaveSynchronisation, SaveSynchronisationSetting and HandleSynchronisationSetting do.
         /// </summary>
         public void ChangeNodeName(string _name)
         {
@@ -653,10 +656,10 @@ namespace QuickSync
             // The NumericUpDown values are joined with colons; for example, 1 day, 2 hours, 0
             // minutes and 30 seconds gives "1:2:0:30", which CreateInterval splits back apart.
             string interval = nudDays.Value + ":" + nudHours.Value + ":" + nudMinutes.Value + ":" + nudSeconds.Value;
-            // The date part comes from DateTime.Now formatted as yyyy-MMM-dd, not from
-            // dtpQuickSync, and is followed by the unpadded hour, minute and second boxes. Setting
-            // 7, 5 and 0 gives "<today> 7:5:0", which CreateDate parses back.
-            string date = DateTime.Now.ToString("yyyy-MMM-dd") + " " + nudHourDate.Value.ToString() + ":" + nudMinuteDate.Value.ToString() + ":" + nudSecondsDate.Value.ToString();
+            // The date part comes from dtpQuickSync formatted as yyyy-MMM-dd, followed by the
+            // unpadded hour, minute and second boxes. Setting 7, 5 and 0 gives "<date> 7:5:0",
+            // which CreateDate parses back.
+            string date = dtpQuickSync.Value.ToString("yyyy-MMM-dd") + " " + nudHourDate.Value.ToString() + ":" + nudMinuteDate.Value.ToString() + ":" + nudSecondsDate.Value.ToString();
            
             // An unticked box, or a ticked one with all four values at zero ("0:0:0:0"), stores an
             // empty interval. That empty value reloads as unticked.
@@ -699,9 +702,10 @@ namespace QuickSync
             synchronisationSetting.Interval = (cbActiveInterval.Checked ? (interval == "0:0:0:0" ? string.Empty : interval)  : string.Empty);
             synchronisationSetting.MatchBinary = cbMatchOnBinary.Checked.ToString();
             synchronisationSetting.Source = tbSource.Text;
-           // Uses the same DateTime.Now-based "yyyy-MMM-dd H:m:s" text as SaveSynchronisation, or
+            ChangeNodeName(synchronisationSetting.Source);
+           // Uses the same dtpQuickSync-based "yyyy-MMM-dd H:m:s" text as SaveSynchronisation, or
            // an empty string when the date box is unticked.
-           synchronisationSetting.Date = ( cbActiveDate.Checked ? DateTime.Now.ToString("yyyy-MMM-dd")  + " "  +  nudHourDate.Value.ToString() + ":" +  nudMinuteDate.Value.ToString() + ":" + nudSecondsDate.Value.ToString() : string.Empty ); 
+           synchronisationSetting.Date = ( cbActiveDate.Checked ? dtpQuickSync.Value.ToString("yyyy-MMM-dd")  + " "  +  nudHourDate.Value.ToString() + ":" +  nudMinuteDate.Value.ToString() + ":" + nudSecondsDate.Value.ToString() : string.Empty ); 
             synchronisationSetting.Save();
         }
 
@@ -897,8 +901,7 @@ namespace QuickSync
         #region CreateEmptyDate
 
         /// <summary>
-        /// Resets only the time boxes and the checkbox. dtpQuickSync keeps its last value, which
-        /// saving ignores anyway.
+        /// Resets only the time boxes and the checkbox. dtpQuickSync keeps its last value.
         /// </summary>
         private void CreateEmptyDate()
         {
@@ -947,7 +950,7 @@ namespace QuickSync
 
         private void QuickSyncSyncronisations_FormClosing(object sender, FormClosingEventArgs e)
         {
-
+            Main.ClearWindow();
         }
 
         /// <summary>
