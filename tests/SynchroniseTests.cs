@@ -104,5 +104,24 @@ namespace QuickSync.Tests
             Assert.Equal("older", File.ReadAllText(Path.Combine(_destination, "x.txt")));
             Assert.Equal("a", File.ReadAllText(Path.Combine(_destination, "a.txt")));
         }
+
+        [Fact]
+        public void ScheduledIntervalRunsGroupAndSavesLastRun()
+        {
+            string _source = Folder("source");
+            string _destination = Folder("destination");
+            Write(Path.Combine(_source, "a.txt"), "a", Older);
+            Synchronisation _group = AddGroup("group", Setting(_source, _destination));
+            _group.Interval = "0:0:0:1";
+            _group.Save();
+
+            Pump(() => File.Exists(Path.Combine(_destination, "a.txt")));
+            _group.Interval = "";
+            Pump(() => false, 2);
+            WaitIdle();
+
+            Assert.True(File.Exists(Path.Combine(_destination, "a.txt")));
+            Assert.NotEqual("", new Synchronisations()["group"].LastRun);
+        }
     }
 }
