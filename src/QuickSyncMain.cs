@@ -1569,7 +1569,8 @@ namespace QuickSync
                 if (!File.Exists(_source)) // Missing a file.
                 {
                     // When the source path is missing, the existing destination is passed to
-                    // CopyFile as the copy source, with Answer.Yes (nothing to overwrite) and no backup path.
+                    // CopyFile as the copy source, with Answer.Yes (nothing to overwrite) and no
+                    // backup path.
                     bool _copySuccessful = CopyFile(ref total, _destination, _source, Statics.Answer.Yes, string.Empty, false);
                     if (_copySuccessful)
                     {
@@ -1784,7 +1785,8 @@ namespace QuickSync
                     if (!File.Exists(_source + _filesToSync[i])) // Missing a file.
                     {
                         // When the source file is missing, the destination copy is passed to
-                        // CopyFile as the copy source, with Answer.Yes (nothing to overwrite) and no backup.
+                        // CopyFile as the copy source, with Answer.Yes (nothing to overwrite) and
+                        // no backup.
                         bool _copySuccessful = CopyFile(ref total, _destination + _filesToSync[i], _source + _filesToSync[i], Statics.Answer.Yes, string.Empty, false);
                         if (_copySuccessful)
                         {

@@ -2,8 +2,8 @@
  * Shows two Yes/Ask/No lists, preselects each from the shared values in Statics.Synchronisations,
  * and writes the chosen answers back to those values on Save. The constructor fills both lists,
  * selects the stored answers, then keeps the main window so the save handler can post a status
- * there before closing. Save also writes both answers to the config file. Item text links the lists to Statics.Answer: ToString on load, Enum.Parse
- * on save.
+ * there before closing. Save also writes both answers to the config file. Item text links the
+ * lists to Statics.Answer: ToString on load, Enum.Parse on save.
  */
 using System;
 using System.Windows.Forms;

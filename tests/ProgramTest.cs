@@ -23,6 +23,21 @@ namespace QuickSync.Tests
         {
             OnDragDrop(new DragEventArgs(new DataObject(DataFormats.FileDrop, _paths), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
         }
+
+        private int closingDepth;
+
+        /// <summary>
+        /// A close that re-enters itself fails the test at once instead of overflowing the stack.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (++closingDepth > 5)
+            {
+                throw new InvalidOperationException("FormClosing re-entered");
+            }
+            base.OnFormClosing(e);
+            closingDepth--;
+        }
     }
 
     /// <summary>
@@ -108,7 +123,7 @@ namespace QuickSync.Tests
         /// </summary>
         protected void WaitIdle()
         {
-            Pump(() => !Main.ApplicationSettings.IsBusy && Find<Button>(Main, "btnSynchroniseNow").Text == "Synchronise Now");
+            Pump(() => Main.IsDisposed || !Main.ApplicationSettings.IsBusy && Find<Button>(Main, "btnSynchroniseNow").Text == "Synchronise Now");
         }
 
         /// <summary>

@@ -184,5 +184,15 @@ namespace QuickSync.Tests
 
             Assert.Equal("QuickSync About - LorriVio Integrations", _title);
         }
+
+        [Fact]
+        public void ClosingIdleMainWindowEndsTheProgram()
+        {
+            Find<Button>(Main, "btnSynchronisations").PerformClick();
+
+            Main.Close();
+
+            Assert.Empty(Application.OpenForms);
+        }
     }
 }
