@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using QuickSync;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
