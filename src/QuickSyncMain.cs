@@ -233,7 +233,7 @@ namespace QuickSync
                 {
                     // Answering Yes cancels this close and calls Exit, which only raises
                     // ShouldExit and FinishOperation. The worker thread sees them, stops, and
-                    // calls Application.Exit itself once it has unwound.
+                    // has this form's thread call Application.Exit once it has unwound.
                     SetApplicationToFinishOnClosing(e);
                 }
             }
@@ -337,8 +337,8 @@ namespace QuickSync
 
         private void SetApplicationToFinishOnClosing(FormClosingEventArgs e)
         {
-            // Setting e.Cancel keeps the window open, so the worker can finish and call
-            // Application.Exit later.
+            // Setting e.Cancel keeps the window open, so the worker can finish and have the form's
+            // thread call Application.Exit later.
             e.Cancel = true;
             Exit();
         }
@@ -1049,13 +1049,13 @@ namespace QuickSync
             // start a scheduled run in the meantime.
             ApplicationSettings.IsBusy = false;
 
-            // When an exit was requested during the run, the worker ends the application itself
-            // now that copying has stopped. Otherwise it restores the idle button text, which
-            // SynchroniseNow reads, and clears the cancel flag so the next run is not stopped at
-            // its first check.
+            // When an exit was requested during the run, the worker has the form's thread end the
+            // application now that copying has stopped. Otherwise it restores the idle button
+            // text, which SynchroniseNow reads, and clears the cancel flag so the next run is not
+            // stopped at its first check.
             if (ApplicationSettings.ShouldExit)
             {
-                Application.Exit();
+                this.Invoke(new MethodInvoker(Application.Exit));
             }
             else
             {
@@ -1098,7 +1098,7 @@ namespace QuickSync
             // state and clear the cancel flag.
             if (ApplicationSettings.ShouldExit)
             {
-                Application.Exit();
+                this.Invoke(new MethodInvoker(Application.Exit));
             }
             else
             {
@@ -1143,7 +1143,7 @@ namespace QuickSync
 
             if (ApplicationSettings.ShouldExit)
             {
-                Application.Exit();
+                this.Invoke(new MethodInvoker(Application.Exit));
             }
             else
             {
@@ -2512,7 +2512,8 @@ namespace QuickSync
         private void Exit()
         {
             // While busy, exiting is put off. Both flags make the worker stop at its next check
-            // and call Application.Exit itself. When idle, the application ends at once.
+            // and have the form's thread call Application.Exit. When idle, the application ends
+            // at once.
             if (ApplicationSettings.IsBusy)
             {
                 ApplicationSettings.ShouldExit = true;

@@ -25,6 +25,8 @@ namespace QuickSync.Tests
 
         private int closingDepth;
 
+        public int ExitCallClosingThread { get; private set; }
+
         /// <summary>
         /// A close that re-enters itself fails the test at once instead of overflowing the stack.
         /// </summary>
@@ -33,6 +35,10 @@ namespace QuickSync.Tests
             if (++closingDepth > 5)
             {
                 throw new InvalidOperationException("FormClosing re-entered");
+            }
+            if (e.CloseReason == CloseReason.ApplicationExitCall)
+            {
+                ExitCallClosingThread = Thread.CurrentThread.ManagedThreadId;
             }
             base.OnFormClosing(e);
             closingDepth--;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -193,6 +194,27 @@ namespace QuickSync.Tests
             Main.Close();
 
             Assert.Empty(Application.OpenForms);
+        }
+
+        [Fact]
+        public void ClosingMainWindowDuringRunCancelsItAndEndsTheProgramOnTheWindowsThread()
+        {
+            string _big = Path.Combine(Folder("source"), "big.bin");
+            string _copy = Path.Combine(Folder("destination"), "big.bin");
+            using (FileStream _stream = File.Create(_big))
+            {
+                _stream.SetLength(512L * 1024 * 1024);
+            }
+            AddGroup("group", Setting(Path.GetDirectoryName(_big), Path.GetDirectoryName(_copy)));
+            WhenWindowOpens(w => Press(w, "Yes"));
+
+            Find<Button>(Main, "btnSynchroniseNow").PerformClick();
+            Main.Close();
+            WaitIdle();
+
+            Assert.False(File.Exists(_copy) && new FileInfo(_copy).Length == new FileInfo(_big).Length);
+            Assert.Empty(Application.OpenForms);
+            Assert.Equal(Thread.CurrentThread.ManagedThreadId, Main.ExitCallClosingThread);
         }
     }
 }
