@@ -30,6 +30,7 @@ namespace QuickSync {
             DropBackupPath = (Statics.Answer)Enum.Parse(typeof(Statics.Answer), xmlNode.Attributes["dropBackupPath"].Value);
 
             XmlNodeList synchronisations = handler.GetMultipleNodes("Synchronisation", xmlNode);
+            this.synchronisations.Clear();
             foreach (XmlNode synchronisation in synchronisations) {
                 this.synchronisations.Add(new Synchronisation(this, synchronisation));
             }
@@ -59,6 +60,7 @@ namespace QuickSync {
         }
 
         public void Insert(int index, Synchronisation item) {
+            CreateSynchronisation(xmlNode, item);
             synchronisations.Insert(index, item);
         }
 
@@ -104,7 +106,8 @@ namespace QuickSync {
         }
 
         public void Clear() {
-            synchronisations.Clear();
+            foreach (Synchronisation item in synchronisations.ToArray())
+                Remove(item);
         }
 
         public bool Contains(Synchronisation item) {

@@ -41,6 +41,8 @@ namespace QuickSync {
         public bool DeleteNode(string _nodeName, string[] _attributeNames, string[] _attributeValues, XmlNode _xmlNode) {
             string attributeString = CreateAttributeString(_attributeNames, _attributeValues);
             XmlNode nodeToBeDeleted = _xmlNode.SelectSingleNode("./" + _nodeName + "[" + attributeString + "]");
+            if (nodeToBeDeleted == null)
+                return false;
             _xmlNode.RemoveChild(nodeToBeDeleted);
             xmlDocument.Save(SynchronisationPath);
             return true;

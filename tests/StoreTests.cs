@@ -55,5 +55,22 @@ namespace QuickSync.Tests
             Assert.Equal(new[] { "kept" }, _loaded.Select(s => s.Name).ToArray());
             Assert.Equal(new[] { "/s/kept" }, _loaded["kept"].Select(s => s.Source).ToArray());
         }
+
+        [Fact]
+        public void ListChangesThroughRepopulateInsertAndClearReachTheConfigFile()
+        {
+            AddGroup("first", Setting("/s/1", "/d/1"));
+            Statics.Synchronisations.Repopulate();
+            Assert.Single(Statics.Synchronisations);
+
+            Synchronisation _inserted = new Synchronisation { Name = "inserted", Interval = "", LastRun = "", Date = "" };
+            Statics.Synchronisations.Insert(0, _inserted);
+            _inserted.Add(Setting("/s/2", "/d/2"));
+            Assert.Equal(new[] { "first", "inserted" }, new Synchronisations().Select(s => s.Name).ToArray());
+
+            Statics.Synchronisations.Clear();
+            Assert.Empty(new Synchronisations());
+            Assert.False(Statics.Synchronisations.Remove(_inserted));
+        }
     }
 }
