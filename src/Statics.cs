@@ -281,7 +281,7 @@ namespace QuickSync
             }
             else
             {
-                if (_sourceDroppedDirectories.Length == 0 && _destinationDroppedDirectories.Length == 0)
+                if (_sourceDroppedDirectories.Length == 0 || _destinationDroppedDirectories.Length == 0)
                 {
                     return sources;
                 }                
@@ -305,7 +305,7 @@ namespace QuickSync
                     bool _containsMappedSource = false;
                     foreach (KeyValuePair<string, string> source in sources)
                     {
-                        if (source.Key == _source)
+                        if (source.Key == Statics.FilterOutBackSlashEnd(_source))
                         {
                             _containsMappedSource = true;
                             break;
@@ -322,7 +322,7 @@ namespace QuickSync
                     bool _containsMappedDestination = false;
                     foreach (KeyValuePair<string, string> destination in sources)
                     {
-                        if (destination.Value == _destination)
+                        if (destination.Value == Statics.FilterOutBackSlashEnd(_destination))
                         {
                             _containsMappedDestination = true;
                             break;
@@ -334,8 +334,10 @@ namespace QuickSync
                     }
                 }
 
-                string commonRootForSources = Statics.GetCommonRootForSources(sources);
-                string commonRootForDestinations = Statics.GetCommonRootForDestination(sources);
+                // When no name matched, the roots come from the first dropped source and destination.
+                List<KeyValuePair<string, string>> _rootPairs = sources.Count > 0 ? sources : new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>(_sourceDroppedDirectories[0], _destinationDroppedDirectories[0]) };
+                string commonRootForSources = Statics.GetCommonRootForSources(_rootPairs);
+                string commonRootForDestinations = Statics.GetCommonRootForDestination(_rootPairs);
                 foreach (string notMappedSource in _notMappedSources)
                 {
                     string filterGetLastFolderOrFileName = Statics.FilterGetLastFolderOrFileName(notMappedSource);
@@ -361,7 +363,7 @@ namespace QuickSync
             }
             else
             {
-                if (_sourceDroppedFiles.Length == 0 && _destinationDroppedFiles.Length == 0)
+                if (_sourceDroppedFiles.Length == 0 || _destinationDroppedFiles.Length == 0)
                 {
                     return sources;
                 }
@@ -412,8 +414,10 @@ namespace QuickSync
                     }
                 }
 
-                string commonRootForSources = Statics.GetCommonRootForSources(sources);
-                string commonRootForDestinations = Statics.GetCommonRootForDestination(sources);
+                // When no name matched, the roots come from the first dropped source and destination.
+                List<KeyValuePair<string, string>> _rootPairs = sources.Count > 0 ? sources : new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>(_sourceDroppedFiles[0], _destinationDroppedFiles[0]) };
+                string commonRootForSources = Statics.GetCommonRootForSources(_rootPairs);
+                string commonRootForDestinations = Statics.GetCommonRootForDestination(_rootPairs);
                 foreach (string notMappedSource in _notMappedSources)
                 {
                     string filterGetLastFolderOrFileName = Statics.FilterGetLastFolderOrFileName(notMappedSource);

@@ -48,6 +48,34 @@ namespace QuickSync.Tests
 
             Assert.Equal(_backup, Statics.Synchronisations.Single().Single().BackupPath);
             Assert.Equal("a", File.ReadAllText(Path.Combine(_destination, "a.txt")));
+
+            Statics.Synchronisations.SynchroniseOnDrop = Statics.Answer.No;
+            Statics.Synchronisations.DropBackupPath = Statics.Answer.No;
+            Main.Drop(_source);
+            Main.Drop(_destination);
+            Assert.Equal("", Statics.Synchronisations.Last().Single().BackupPath);
+        }
+
+        [Fact]
+        public void SeveralFoldersWithNoMatchingNamesArePairedUnderTheOtherSidesFolder()
+        {
+            string _sources = Folder("sources") + "\\";
+            string _destinations = Folder("destinations") + "\\";
+            foreach (string _name in new[] { "sources/alpha", "sources/beta", "destinations/one", "destinations/two" })
+            {
+                Folder(_name);
+            }
+
+            Main.Drop(_sources + "alpha", _sources + "beta");
+            Main.Drop(_destinations + "one", _destinations + "two");
+
+            Assert.Equal(new[] { "alpha", "beta", "one", "two" }.Select(n => _sources + n + ">" + _destinations + n).ToArray(),
+                Statics.Synchronisations.Single().Select(s => s.Source + ">" + s.Destination).ToArray());
+
+            Write(Path.Combine(Root, "f.txt"), "f", Older);
+            Main.Drop(_sources + "alpha");
+            Main.Drop(Path.Combine(Root, "f.txt"));
+            Assert.Empty(Statics.Synchronisations.Last());
         }
     }
 }
