@@ -36,9 +36,8 @@ namespace QuickSync
         /// </summary>
         private long total;
         /// <summary>
-        /// Set by Check right after it launches a scheduled synchronisation. While it is non-null,
-        /// every later scan in Check stops at the first synchronisation in the list, and it is
-        /// cleared only when that first entry is the remembered one.
+        /// Set by Check right after it launches a scheduled synchronisation. The next scan in Check
+        /// clears it at the first synchronisation in the list and stops there.
         /// </summary>
         public Synchronisation stopAtSynchronisation;
         /// <summary>
@@ -235,6 +234,11 @@ namespace QuickSync
                     // ShouldExit and FinishOperation. The worker thread sees them, stops, and
                     // has this form's thread call Application.Exit once it has unwound.
                     SetApplicationToFinishOnClosing(e);
+                }
+                else
+                {
+                    // Answering No keeps the window, and the run goes on.
+                    e.Cancel = true;
                 }
             }
             else if (e.CloseReason != CloseReason.ApplicationExitCall)
@@ -574,9 +578,12 @@ namespace QuickSync
                 }
             }
 
-            // Clearing these two flags and the prompt makes the next drop a source drop again.
+            // Clearing these flags, the backup folder and the prompt makes the next drop a source
+            // drop again, with no backup until one is dropped.
             DropSettings.SourceDropped = false;
             DropSettings.DestinationDropped = false;
+            DropSettings.BackupDropped = false;
+            DropSettings.BackupFolder = string.Empty;
             label1.Text = "Drop Source Files or Folders...";
 
             //open the syncronisations window showing the new synchronisation
@@ -1191,9 +1198,10 @@ namespace QuickSync
 
             try
             {
-                // File.Open with only a FileMode opens for read and write with no sharing. A
-                // source that another program holds open fails here and lands in the catch below.
-                _sourceFileStream = File.Open(_source, FileMode.Open);
+                // The source is opened for reading only, with no sharing, so a read-only file can
+                // be copied. A source that another program holds open fails here and lands in the
+                // catch below.
+                _sourceFileStream = File.Open(_source, FileMode.Open, FileAccess.Read);
                 // Answer.Yes overwrites without asking. Ask shows a Yes/No box from this worker
                 // thread, and its answer decides. Any other answer leaves _overwrite false.
                 if (_answer == Statics.Answer.Yes)
@@ -1246,23 +1254,29 @@ namespace QuickSync
                 else // Not overwrite, jump to the next one.
                 {
                     // When the overwrite is declined, the source length, plus the destination
-                    // length when backed up, is counted as done to match the estimate. True is
-                    // returned, so callers then apply the source's timestamps to the destination.
+                    // length when backed up, is counted as done to match the estimate. False is
+                    // returned, so callers leave the destination's timestamps alone and the pair
+                    // still differs on the next run.
                     _total = _total + _sourceFileStream.Length;
                     if (_backupDestination)
                     {
                         _total = _total + new FileInfo(_destination).Length;
                     }
                     _sourceFileStream.Close();
-                    return true;
+                    return false;
                 }
             }
             catch
             {
                 // If the backup or destination cannot be opened, both lengths are counted so the
-                // bar still advances, and false is returned.
+                // bar still advances, the streams already open are closed, and false is returned.
                 _total = _total + new FileInfo(_destination).Length;
                 _total = _total + new FileInfo(_source).Length;
+                _sourceFileStream.Close();
+                if (_destinationBackupFileStream != null)
+                {
+                    _destinationBackupFileStream.Close();
+                }
 
                 return false;
             }
@@ -1286,24 +1300,35 @@ namespace QuickSync
                 } while (_sourceByteCount >= (_buffer.Length) && (_sourceByteCount != 0 && !ApplicationSettings.FinishOperation));
                 _destinationBackupFileStream.Close();
                 _destinationOriginalFileStream.Close();
-                // Only now is the destination reopened with FileMode.Create, which truncates it,
-                // so its old contents are already in the backup.
-                _destinationFileStream = File.Open(_destination, FileMode.Create);
+                // Only now, and only when no cancel cut the backup short, is the destination
+                // reopened with FileMode.Create, which truncates it, so its old contents are
+                // already in the backup.
+                if (!ApplicationSettings.FinishOperation)
+                {
+                    _destinationFileStream = File.Open(_destination, FileMode.Create);
+                }
             }
 
             UpdateStatusLabelDelegate _updateStatusLabelDelegate1;
             _updateStatusLabelDelegate1 = new UpdateStatusLabelDelegate(UpdateStatusLabel);
             this.Invoke(_updateStatusLabelDelegate1, new object[] { null, "Synchronising File- " + new FileInfo(_source).Name });
 
+            // A cancel before the copy ends here. A destination already truncated is deleted, as
+            // after a failed copy; one the cancel left untouched is kept, and a backup that does
+            // not hold all of it is deleted.
             if (ApplicationSettings.FinishOperation)
             {
                 _sourceFileStream.Close();
-                _destinationFileStream.Close();
-                if (new FileInfo(_destination).Length != new FileInfo(_backup).Length)
+                if (_destinationFileStream != null)
+                {
+                    _destinationFileStream.Close();
+                    File.Delete(_destination);
+                }
+                else if (new FileInfo(_destination).Length != new FileInfo(_backup).Length)
                 {
                     File.Delete(_backup);
-                    return false;
                 }
+                return false;
             }
 
             // Same chunk loop for the actual copy from source to destination, with the same
@@ -2206,10 +2231,6 @@ namespace QuickSync
                         }
                     }
                 }
-                else
-                {
-                    Application.Exit();
-                }
             return _totalSize;
         }
 
@@ -2552,6 +2573,12 @@ namespace QuickSync
             Synchronisations _synchronisationsList = (Synchronisations)((object[])_synchronisations)[0];
             foreach (Synchronisation _synchronisation in _synchronisationsList)
             {
+                // A run that a setting of an earlier synchronisation started ends the scan, so at
+                // most one run is started.
+                if (ApplicationSettings.IsBusy)
+                {
+                    break;
+                }
                 if (stopAtSynchronisation != null)
                 {
                     if (stopAtSynchronisation == _synchronisation)
@@ -2561,6 +2588,7 @@ namespace QuickSync
                     }
                     else
                     {
+                        stopAtSynchronisation = null;
                         break;
                     }
                 }
@@ -2579,8 +2607,9 @@ namespace QuickSync
                     if (!string.IsNullOrEmpty(_synchronisation.Date))
                     {
                         // Date is parsed with DateTime.Parse in the current culture. Once it is at
-                        // or before now, the synchronisation runs and the scan stops.
-                        if (DateTime.Parse(_synchronisation.Date) <= DateTime.Now)
+                        // or before now, and after the last run, the synchronisation runs and the
+                        // scan stops.
+                        if (DateTime.Parse(_synchronisation.Date) <= DateTime.Now && DateTime.Parse(_synchronisation.LastRun) < DateTime.Parse(_synchronisation.Date))
                         {
                             // LastRun is written with DateTime.ToString and read back with
                             // DateTime.Parse, both in the current culture, so the stored text
@@ -2603,16 +2632,17 @@ namespace QuickSync
                         // 45 minutes ago exceeds it and the run starts.
                         string[] _intervalSplit = _synchronisation.Interval.Split(':');
                         TimeSpan _interval = new TimeSpan(int.Parse(_intervalSplit[0]), int.Parse(_intervalSplit[1]), int.Parse(_intervalSplit[2]), int.Parse(_intervalSplit[3]));
+                        // A run that starts ends the scan, so only one run is started per tick;
+                        // otherwise the scan goes on to this synchronisation's settings and the
+                        // synchronisations after it.
                         if (_timeDifference >= _interval)
                         {
                             _synchronisation.LastRun = DateTime.Now.ToString();
                             _synchronisation.Save();
                             RunSynchroniseSynchronise(_synchronisation);
                             stopAtSynchronisation = _synchronisation;
+                            break;
                         }
-                        // This break ends the scan whether or not the run started, so
-                        // synchronisations later in the list are not examined on this tick.
-                        break;
                     }
                 }
 
@@ -2620,8 +2650,8 @@ namespace QuickSync
                 // Interval and LastRun.
                 foreach (SynchronisationSetting _setting in _synchronisation)
                 {
-                    // While a launched setting is remembered, the inner scan stops at the first
-                    // setting and clears the marker only when that setting is the remembered one.
+                    // While a launched setting is remembered, the inner scan clears the marker at
+                    // the first setting and stops there.
                     if (stopAtSynchronisationSetting != null)
                     {
                         if (stopAtSynchronisationSetting == _setting)
@@ -2631,6 +2661,7 @@ namespace QuickSync
                         }
                         else
                         {
+                            stopAtSynchronisationSetting = null;
                             break;
                         }
                     }
@@ -2647,7 +2678,7 @@ namespace QuickSync
                     {
                         if (!string.IsNullOrEmpty(_setting.Date))
                         {
-                            if (DateTime.Parse(_setting.Date) <= DateTime.Now)
+                            if (DateTime.Parse(_setting.Date) <= DateTime.Now && DateTime.Parse(_setting.LastRun) < DateTime.Parse(_setting.Date))
                             {
                                 _setting.LastRun = DateTime.Now.ToString();
                                 _setting.Save();
@@ -2667,16 +2698,16 @@ namespace QuickSync
                             // interval, parsed into a TimeSpan and compared with the time since
                             // LastRun.
                             TimeSpan _interval = new TimeSpan(int.Parse(_intervalSplit[0]), int.Parse(_intervalSplit[1]), int.Parse(_intervalSplit[2]), int.Parse(_intervalSplit[3]));
+                            // As with synchronisations, a setting whose run starts ends the inner
+                            // scan on this tick.
                             if (_timeDifference >= _interval)
                             {
                                 _setting.LastRun = DateTime.Now.ToString();
                                 _setting.Save();
                                 RunSynchroniseSetting(_setting);
                                 stopAtSynchronisationSetting = _setting;
+                                break;
                             }
-                            // As with synchronisations, the first setting with an interval ends
-                            // the inner scan on this tick.
-                            break;
                         }
                     }
                 }

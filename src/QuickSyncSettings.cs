@@ -68,6 +68,7 @@ namespace QuickSync
             // 
             // cbSyncOnDrop
             // 
+            this.cbSyncOnDrop.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbSyncOnDrop.FormattingEnabled = true;
             this.cbSyncOnDrop.Location = new System.Drawing.Point(6, 89);
             this.cbSyncOnDrop.Name = "cbSyncOnDrop";
@@ -94,6 +95,7 @@ namespace QuickSync
             // 
             // cbSupplyBackupPath
             // 
+            this.cbSupplyBackupPath.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbSupplyBackupPath.FormattingEnabled = true;
             this.cbSupplyBackupPath.Location = new System.Drawing.Point(6, 41);
             this.cbSupplyBackupPath.Name = "cbSupplyBackupPath";

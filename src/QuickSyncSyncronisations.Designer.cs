@@ -462,6 +462,7 @@ namespace QuickSync
             // 
             // cbOverwrite
             // 
+            this.cbOverwrite.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbOverwrite.FormattingEnabled = true;
             this.cbOverwrite.Location = new System.Drawing.Point(117, 84);
             this.cbOverwrite.Name = "cbOverwrite";

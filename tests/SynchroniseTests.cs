@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -102,7 +103,83 @@ namespace QuickSync.Tests
             WaitIdle();
 
             Assert.Equal("older", File.ReadAllText(Path.Combine(_destination, "x.txt")));
+            Assert.Equal(Older, File.GetLastWriteTime(Path.Combine(_destination, "x.txt")));
             Assert.Equal("a", File.ReadAllText(Path.Combine(_destination, "a.txt")));
+        }
+
+        [Fact]
+        public void CancelDuringBackupKeepsDestinationAndDropsPartialBackup()
+        {
+            string _source = Folder("source");
+            string _destination = Path.Combine(Folder("destination"), "x.bin");
+            string _backup = Folder("backup");
+            Write(Path.Combine(_source, "x.bin"), "newer", Newer);
+            using (FileStream _stream = File.Create(_destination))
+            {
+                _stream.SetLength(16L * 1024 * 1024);
+            }
+            File.SetLastWriteTime(_destination, Older);
+            AddGroup("group", Setting(_source, Path.GetDirectoryName(_destination), "Yes", _backup));
+            Button _synchroniseNow = Find<Button>(Main, "btnSynchroniseNow");
+
+            _synchroniseNow.PerformClick();
+            Pump(() => Find<Label>(Main, "lblProgress").Text.StartsWith("Backing up"));
+            _synchroniseNow.PerformClick();
+            WaitIdle();
+
+            Assert.Equal("Syncronization Canceled...", Find<Label>(Main, "lblStatus").Text);
+            Assert.Equal(16L * 1024 * 1024, new FileInfo(_destination).Length);
+            Assert.Empty(Directory.GetFiles(_backup, "*", SearchOption.AllDirectories));
+        }
+
+        [Fact]
+        public void CancelWhileOverwriteIsAskedWithoutBackupEndsRunAndRemovesTruncatedFile()
+        {
+            string _source = Folder("source");
+            string _destination = Folder("destination");
+            Write(Path.Combine(_source, "x.txt"), "newer source", Newer);
+            Write(Path.Combine(_destination, "x.txt"), "older", Older);
+            AddGroup("group", Setting(_source, _destination, "Ask"));
+            WhenWindowOpens(w =>
+            {
+                // The prompt is modal, so the cancel comes as the main window's button sets it.
+                Main.ApplicationSettings.FinishOperation = true;
+                Press(w, "Yes");
+            });
+
+            Find<Button>(Main, "btnSynchroniseNow").PerformClick();
+            WaitIdle();
+
+            Assert.Equal("Syncronization Canceled...", Find<Label>(Main, "lblStatus").Text);
+            Assert.Equal("newer source", File.ReadAllText(Path.Combine(_source, "x.txt")));
+            Assert.False(File.Exists(Path.Combine(_destination, "x.txt")));
+        }
+
+        [Fact]
+        public void CancelWhileSizesAreCalculatedCancelsRunOnly()
+        {
+            string _first = Path.Combine(Folder("first"), "x.bin");
+            string _second = Path.Combine(Folder("second"), "x.bin");
+            foreach (string _path in new[] { _first, _second })
+            {
+                using (FileStream _stream = File.Create(_path))
+                {
+                    _stream.SetLength(2L * 1024 * 1024);
+                }
+            }
+            File.SetLastWriteTime(_second, Older);
+            string _other = Path.Combine(Folder("other"), "y.txt");
+            Write(_other, "y", Older);
+            AddGroup("group", Setting(_first, _second, "Yes", "", "True", "True"), Setting(_other, Path.Combine(Root, "otherCopy", "y.txt"), "Yes", "", "True"));
+            Button _synchroniseNow = Find<Button>(Main, "btnSynchroniseNow");
+
+            _synchroniseNow.PerformClick();
+            Pump(() => Find<Label>(Main, "lblStatus").Text == "Calculating total size...");
+            _synchroniseNow.PerformClick();
+            WaitIdle();
+
+            Assert.False(Main.IsDisposed);
+            Assert.Equal("Syncronization Canceled...", Find<Label>(Main, "lblStatus").Text);
         }
 
         [Fact]
@@ -111,10 +188,14 @@ namespace QuickSync.Tests
             string _source = Folder("source");
             string _destination = Folder("destination");
             Write(Path.Combine(_source, "a.txt"), "a", Older);
+            AddGroup("daily", Setting("/s/daily", "/d/daily")).Interval = "1:0:0:0";
             Synchronisation _group = AddGroup("group", Setting(_source, _destination));
             _group.Interval = "0:0:0:1";
             _group.Save();
 
+            Pump(() => File.Exists(Path.Combine(_destination, "a.txt")));
+            WaitIdle();
+            File.Delete(Path.Combine(_destination, "a.txt"));
             Pump(() => File.Exists(Path.Combine(_destination, "a.txt")));
             _group.Interval = "";
             Pump(() => false, 2);
@@ -122,6 +203,23 @@ namespace QuickSync.Tests
 
             Assert.True(File.Exists(Path.Combine(_destination, "a.txt")));
             Assert.NotEqual("", new Synchronisations()["group"].LastRun);
+        }
+
+        [Fact]
+        public void ScheduledDateRunsGroupOnce()
+        {
+            string _source = Folder("source");
+            string _destination = Folder("destination");
+            Write(Path.Combine(_source, "a.txt"), "a", Older);
+            Synchronisation _group = AddGroup("group", Setting(_source, _destination));
+            _group.Date = DateTime.Now.AddSeconds(2).ToString("yyyy-MMM-dd H:m:s");
+
+            Pump(() => File.Exists(Path.Combine(_destination, "a.txt")));
+            WaitIdle();
+            File.Delete(Path.Combine(_destination, "a.txt"));
+            Pump(() => false, 3);
+
+            Assert.False(File.Exists(Path.Combine(_destination, "a.txt")));
         }
     }
 }

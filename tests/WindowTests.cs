@@ -197,6 +197,26 @@ namespace QuickSync.Tests
         }
 
         [Fact]
+        public void ClosingMainWindowDuringRunAndAnsweringNoKeepsItOpen()
+        {
+            string _big = Path.Combine(Folder("source"), "big.bin");
+            using (FileStream _stream = File.Create(_big))
+            {
+                _stream.SetLength(512L * 1024 * 1024);
+            }
+            AddGroup("group", Setting(Path.GetDirectoryName(_big), Folder("destination")));
+            WhenWindowOpens(w => Press(w, "No"));
+
+            Find<Button>(Main, "btnSynchroniseNow").PerformClick();
+            Main.Close();
+
+            Assert.False(Main.IsDisposed);
+            Find<Button>(Main, "btnSynchroniseNow").PerformClick();
+            WaitIdle();
+            Assert.Equal("Syncronization Canceled...", Find<Label>(Main, "lblStatus").Text);
+        }
+
+        [Fact]
         public void ClosingMainWindowDuringRunCancelsItAndEndsTheProgramOnTheWindowsThread()
         {
             string _big = Path.Combine(Folder("source"), "big.bin");
