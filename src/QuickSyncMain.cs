@@ -327,7 +327,7 @@ namespace QuickSync
                 Thread _thread = new Thread(Check);
                 // The collection is wrapped in an object array because ParameterizedThreadStart
                 // takes a single object. Check unwraps element 0.
-                _thread.Start(new object[] { (Synchronisations)Statics.Synchronisations });
+                _thread.Start(new object[] { Statics.Synchronisations });
             }
         }
 
@@ -891,7 +891,7 @@ namespace QuickSync
                         {
                             // A key matches when it equals Source+Destination+relative path for
                             // this setting, the same form CamparingFiles put in filesToSync.
-                            if (filesToSync[_fileToSyncIndex].ToString() == synchronisationSettingAndFiles[_synchronisationsIndex].Key.Source + synchronisationSettingAndFiles[_synchronisationsIndex].Key.Destination + synchronisationSettingAndFiles[_synchronisationsIndex].Value[_filesIndex])
+                            if (filesToSync[_fileToSyncIndex] == synchronisationSettingAndFiles[_synchronisationsIndex].Key.Source + synchronisationSettingAndFiles[_synchronisationsIndex].Key.Destination + synchronisationSettingAndFiles[_synchronisationsIndex].Value[_filesIndex])
                             {
                                 _filesToSyncSizes[_fileToSyncIndex] = _filesToSyncSize[_filesIndex];
                             }
@@ -908,7 +908,7 @@ namespace QuickSync
                     {
                         // File pairs are keyed by Source+Destination alone. The first match is
                         // taken and the search stops.
-                        if (filesToSync[_fileToSyncIndex].ToString() == synchronisationSettingAndFiles[_synchronisationsIndex].Key.Source + synchronisationSettingAndFiles[_synchronisationsIndex].Key.Destination)
+                        if (filesToSync[_fileToSyncIndex] == synchronisationSettingAndFiles[_synchronisationsIndex].Key.Source + synchronisationSettingAndFiles[_synchronisationsIndex].Key.Destination)
                         {
                             _filesToSyncSizes[_fileToSyncIndex] = _filesToSyncSize;
                             break;
@@ -1214,7 +1214,7 @@ namespace QuickSync
                     {
                         DialogResult _result = MessageBox.Show("Overwrite " + _source + " with " + _destination + "?", "Overwrite File?", MessageBoxButtons.YesNo);
 
-                        _overwrite = (_result == DialogResult.Yes) ? true : false;
+                        _overwrite = _result == DialogResult.Yes;
 
                     }
                 }
@@ -2520,7 +2520,7 @@ namespace QuickSync
             Thread _thread = new Thread(SyncronizeAllWithThread);
             // The shared collection is passed to the worker, which runs every synchronisation in
             // it in turn.
-            _thread.Start(new object[] { (Synchronisations)Statics.Synchronisations });
+            _thread.Start(new object[] { Statics.Synchronisations });
             ApplicationSettings.IsBusy = true;
         }
 

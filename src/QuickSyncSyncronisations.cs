@@ -500,7 +500,7 @@ namespace QuickSync
             {
                 // Preselects the folder matching the browse type: Destination, Backup, or
                 // otherwise Source.
-                fbdSelectFolder.SelectedPath = (_brosweType == BrosweType.Destination ? setting.Destination : (_brosweType == BrosweType.Backup ? setting.BackupPath : setting.Source)); ;
+                fbdSelectFolder.SelectedPath = (_brosweType == BrosweType.Destination ? setting.Destination : (_brosweType == BrosweType.Backup ? setting.BackupPath : setting.Source));
                 result = fbdSelectFolder.ShowDialog();
 
                 if (result == DialogResult.OK)
