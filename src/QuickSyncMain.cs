@@ -879,8 +879,7 @@ namespace QuickSync
             {
                 if (!Convert.ToBoolean(synchronisationSettingAndFiles[_synchronisationsIndex].Key.IsFile))
                 {
-                    KeyValuePair<SynchronisationSetting, string[]> _synchronisation = synchronisationSettingAndFiles[_synchronisationsIndex];
-                    long[] _filesToSyncSize = new long[_synchronisation.Value.Length];
+                    long[] _filesToSyncSize = new long[synchronisationSettingAndFiles[_synchronisationsIndex].Value.Length];
                     // The backup flag is true whenever the setting has a non-empty BackupPath.
                     // Backed-up overwrites then also count the losing file's length, matching the
                     // extra bytes CopyFile counts while writing the backup.

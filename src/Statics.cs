@@ -104,9 +104,7 @@ namespace QuickSync
             {
                 case Matching.First:
                     {
-                        
-                        KeyValuePair<int, int> kvp = results[0];
-                        returnValue = kvp;
+                        returnValue = results[0];
                         biggestMatchingLength = results[0].Value;
                         break;
                     }
@@ -135,10 +133,7 @@ namespace QuickSync
                         break;
                     }
             }
-            string toReturn = matchOne.Substring(returnValue.Key, biggestMatchingLength);
-            
-                return toReturn;
-            
+            return matchOne.Substring(returnValue.Key, biggestMatchingLength);
         }
 
        
@@ -340,15 +335,11 @@ namespace QuickSync
                 string commonRootForDestinations = Statics.GetCommonRootForDestination(_rootPairs);
                 foreach (string notMappedSource in _notMappedSources)
                 {
-                    string filterGetLastFolderOrFileName = Statics.FilterGetLastFolderOrFileName(notMappedSource);
-                    string AppendBackslashCommonForDest = Statics.AppendBackslash(commonRootForDestinations);
-                    sources.Add(new KeyValuePair<string, string>(notMappedSource, AppendBackslashCommonForDest + filterGetLastFolderOrFileName));
+                    sources.Add(new KeyValuePair<string, string>(notMappedSource, Statics.AppendBackslash(commonRootForDestinations) + Statics.FilterGetLastFolderOrFileName(notMappedSource)));
                 }
                 foreach (string notMappedDestination in _notMappedDestinations)
                 {
-                    string filterGetLastFolderOrFileName = Statics.FilterGetLastFolderOrFileName(notMappedDestination);
-                    string AppendBackslashCommonForSources = Statics.AppendBackslash(commonRootForSources);
-                    sources.Add(new KeyValuePair<string, string>(AppendBackslashCommonForSources + filterGetLastFolderOrFileName, notMappedDestination));
+                    sources.Add(new KeyValuePair<string, string>(Statics.AppendBackslash(commonRootForSources) + Statics.FilterGetLastFolderOrFileName(notMappedDestination), notMappedDestination));
                 }
             }
             return sources;
@@ -420,15 +411,11 @@ namespace QuickSync
                 string commonRootForDestinations = Statics.GetCommonRootForDestination(_rootPairs);
                 foreach (string notMappedSource in _notMappedSources)
                 {
-                    string filterGetLastFolderOrFileName = Statics.FilterGetLastFolderOrFileName(notMappedSource);
-                    string AppendBackslashCommonForDest = Statics.AppendBackslash(commonRootForDestinations);
-                    sources.Add(new KeyValuePair<string, string>(notMappedSource, AppendBackslashCommonForDest + filterGetLastFolderOrFileName));
+                    sources.Add(new KeyValuePair<string, string>(notMappedSource, Statics.AppendBackslash(commonRootForDestinations) + Statics.FilterGetLastFolderOrFileName(notMappedSource)));
                 }
                 foreach (string notMappedDestination in _notMappedDestinations)
                 {
-                    string filterGetLastFolderOrFileName = Statics.FilterGetLastFolderOrFileName(notMappedDestination);
-                    string AppendBackslashCommonForSources = Statics.AppendBackslash(commonRootForSources);
-                    sources.Add(new KeyValuePair<string, string>(AppendBackslashCommonForSources + filterGetLastFolderOrFileName, notMappedDestination));
+                    sources.Add(new KeyValuePair<string, string>(Statics.AppendBackslash(commonRootForSources) + Statics.FilterGetLastFolderOrFileName(notMappedDestination), notMappedDestination));
                 }
             }
 
