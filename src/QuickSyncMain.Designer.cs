@@ -22,7 +22,7 @@ namespace QuickSync
             this.btnSettings = new System.Windows.Forms.Button();
             this.btnSynchronisations = new System.Windows.Forms.Button();
             this.btnSynchroniseNow = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblDropHere = new System.Windows.Forms.Label();
             this.gbOptions = new System.Windows.Forms.GroupBox();
             this.btnAbout = new System.Windows.Forms.Button();
             this.niQuickSync = new System.Windows.Forms.NotifyIcon(this.components);
@@ -74,19 +74,19 @@ namespace QuickSync
             this.btnSynchroniseNow.UseVisualStyleBackColor = true;
             this.btnSynchroniseNow.Click += new System.EventHandler(this.btnSynchroniseNow_Click);
             // 
-            // label1
+            // lblDropHere
             // 
-            this.label1.ForeColor = System.Drawing.Color.FromArgb(46, 44, 42);
-            this.label1.Location = new System.Drawing.Point(6, 16);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(124, 46);
-            this.label1.TabIndex = 4;
-            this.label1.Text = "Drop Source Files or Folders...";
+            this.lblDropHere.ForeColor = System.Drawing.Color.FromArgb(46, 44, 42);
+            this.lblDropHere.Location = new System.Drawing.Point(6, 16);
+            this.lblDropHere.Name = "lblDropHere";
+            this.lblDropHere.Size = new System.Drawing.Size(124, 46);
+            this.lblDropHere.TabIndex = 4;
+            this.lblDropHere.Text = "Drop Source Files or Folders...";
             // 
             // gbOptions
             // 
             this.gbOptions.Controls.Add(this.btnAbout);
-            this.gbOptions.Controls.Add(this.label1);
+            this.gbOptions.Controls.Add(this.lblDropHere);
             this.gbOptions.Controls.Add(this.btnSettings);
             this.gbOptions.Controls.Add(this.btnSynchronisations);
             this.gbOptions.Controls.Add(this.btnSynchroniseNow);
@@ -249,7 +249,7 @@ namespace QuickSync
         private System.Windows.Forms.Button btnSettings;
         private System.Windows.Forms.Button btnSynchronisations;
         private System.Windows.Forms.Button btnSynchroniseNow;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblDropHere;
         private System.Windows.Forms.GroupBox gbOptions;
         private System.Windows.Forms.NotifyIcon niQuickSync;
         private System.Windows.Forms.ProgressBar progressBar1;

@@ -392,7 +392,7 @@ namespace QuickSync
                     // Changing the prompt is the only state change here. The next drop goes to
                     // SetBackupDropped because SourceDropped and DestinationDropped are now both
                     // true.
-                    label1.Text = "Drop Backup Folder...";
+                    lblDropHere.Text = "Drop Backup Folder...";
                 }
                 else
                 {
@@ -409,7 +409,7 @@ namespace QuickSync
                 }
                 else
                 {
-                    label1.Text = "Drop Backup Folder...";
+                    lblDropHere.Text = "Drop Backup Folder...";
                 }
             }
         }
@@ -428,7 +428,7 @@ namespace QuickSync
             // the next drop goes to SetDestinationDropped.
             DropSettings.SourceData = (string[])e.Data.GetData(DataFormats.FileDrop);
             DropSettings.SourceDropped = true;
-            label1.Text = "Drop Destination Files or Folders...";
+            lblDropHere.Text = "Drop Destination Files or Folders...";
         }
 
         #endregion Syncronisation Environment
@@ -584,7 +584,7 @@ namespace QuickSync
             DropSettings.DestinationDropped = false;
             DropSettings.BackupDropped = false;
             DropSettings.BackupFolder = string.Empty;
-            label1.Text = "Drop Source Files or Folders...";
+            lblDropHere.Text = "Drop Source Files or Folders...";
 
             //open the syncronisations window showing the new synchronisation
             SynchronisationsWindowsOpen = new QuickSyncSyncronisations(this, _synchronisation);

@@ -22,7 +22,7 @@ namespace QuickSync.Tests
             Assert.Equal(_destination, _loaded[_source].Destination);
             TreeNode _groupNode = Find<TreeView>(Main.SynchronisationsWindowsOpen, "tvQuickSync").Nodes[0].Nodes[0];
             Assert.Equal(new[] { _loaded.Name, _source }, new[] { _groupNode.Text, _groupNode.Nodes[0].Text });
-            Assert.Equal("Drop Source Files or Folders...", Find<Label>(Main, "label1").Text);
+            Assert.Equal("Drop Source Files or Folders...", Find<Label>(Main, "lblDropHere").Text);
         }
 
         [Fact]
@@ -37,7 +37,7 @@ namespace QuickSync.Tests
 
             Main.Drop(_source);
             Main.Drop(_destination);
-            Assert.Equal("Drop Backup Folder...", Find<Label>(Main, "label1").Text);
+            Assert.Equal("Drop Backup Folder...", Find<Label>(Main, "lblDropHere").Text);
             bool _refused = false;
             WhenWindowOpens(w => _refused = Press(w, "OK"));
             Main.Drop(Path.Combine(_source, "a.txt"));
