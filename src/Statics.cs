@@ -181,13 +181,13 @@ namespace QuickSync
                     }
                 }
             }
-            int indexMostEqualFromThisList = -1;
+            int highestCountFromThisList = -1;
             string biggestMatchFromThisList = null;
             for (int i = 0; i < Unique.Count; i++)
             {
-                if (Count[i] > indexMostEqualFromThisList)
+                if (Count[i] > highestCountFromThisList)
                 {
-                    indexMostEqualFromThisList = Count[i];
+                    highestCountFromThisList = Count[i];
                     biggestMatchFromThisList = Unique[i];
                 }
             }
@@ -200,9 +200,9 @@ namespace QuickSync
         }
 
 
-        public static bool IsFile(string setting)
+        public static bool IsFile(string _path)
         {
-            if (File.Exists(setting))
+            if (File.Exists(_path))
             {
                 return true;
             }
@@ -244,13 +244,13 @@ namespace QuickSync
                     }
                 }
             }
-            int indexMostEqualFromThisList = -1;
+            int highestCountFromThisList = -1;
             string biggestMatchFromThisList = null;
             for (int i = 0; i < Unique.Count; i++)
             {
-                if (Count[i] > indexMostEqualFromThisList)
+                if (Count[i] > highestCountFromThisList)
                 {
-                    indexMostEqualFromThisList = Count[i];
+                    highestCountFromThisList = Count[i];
                     biggestMatchFromThisList = Unique[i];
                 }
             }
@@ -428,20 +428,20 @@ namespace QuickSync
             List<string> files = new List<string>();
             List<string> directories = new List<string>();
 
-            foreach (string _setting in _data)
+            foreach (string _path in _data)
             {
-                if (File.Exists(_setting))
+                if (File.Exists(_path))
                 {
-                    files.Add(_setting);
+                    files.Add(_path);
                     continue;
                 }
-                data.Add(_setting);
+                data.Add(_path);
             }
-            foreach (string _setting in data)
+            foreach (string _path in data)
             {
-                if (Directory.Exists(_setting))
+                if (Directory.Exists(_path))
                 {
-                    directories.Add(_setting);
+                    directories.Add(_path);
                 }
             }
             if (files.Count == 0)
