@@ -396,7 +396,9 @@ namespace QuickSync
         /// <param name="_node"></param>
         private void RemoveNode(TreeNode _node)
         {
-            // Detaches the node together with all its children.
+            // Moves the selection to the parent first, so that SelectedNode never stays on a
+            // detached node or becomes null, and then detaches the node with all its children.
+            tvQuickSync.SelectedNode = _node.Parent;
             _node.Remove();
         }
 

@@ -138,14 +138,17 @@ namespace QuickSync.Tests
             Assert.True(File.Exists(Path.Combine(_destination, "a.txt")));
         }
 
-        [Fact]
-        public void DeletingLastSettingRemovesItsGroup()
+        [Theory]
+        [InlineData(new[] { 0, 0 })]
+        [InlineData(new[] { 0 })]
+        public void DeletingLastSettingOrOnlyGroupRemovesGroupAndSaveStillWorks(int[] _path)
         {
             AddGroup("group", Setting("/s/a", "/d/a"));
-            QuickSyncSyncronisations _window = OpenSynchronisations(null, 0, 0);
+            QuickSyncSyncronisations _window = OpenSynchronisations(null, _path);
             WhenWindowOpens(w => Press(w, "Yes"));
 
             Find<Button>(_window, "btnDelete").PerformClick();
+            Find<Button>(_window, "btnSave").PerformClick();
 
             Assert.Empty(Find<TreeView>(_window, "tvQuickSync").Nodes[0].Nodes);
             Assert.Empty(Statics.Synchronisations);
