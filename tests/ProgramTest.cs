@@ -89,6 +89,17 @@ namespace QuickSync.Tests
             File.SetLastWriteTime(_path, _time);
         }
 
+        /// <summary>
+        /// Creates a file of the given length without writing its bytes, for runs long enough to cancel.
+        /// </summary>
+        protected static void WriteSized(string _path, long _length)
+        {
+            using (FileStream _stream = File.Create(_path))
+            {
+                _stream.SetLength(_length);
+            }
+        }
+
         protected static SynchronisationSetting Setting(string _source, string _destination, string _ask = "Yes", string _backupPath = "", string _isFile = "False", string _matchBinary = "False")
         {
             return new SynchronisationSetting { Source = _source, Destination = _destination, Ask = _ask, BackupPath = _backupPath, Interval = "", MatchBinary = _matchBinary, IsFile = _isFile, Date = "", LastRun = "" };

@@ -114,10 +114,7 @@ namespace QuickSync.Tests
             string _destination = Path.Combine(Folder("destination"), "x.bin");
             string _backup = Folder("backup");
             Write(Path.Combine(_source, "x.bin"), "newer", Newer);
-            using (FileStream _stream = File.Create(_destination))
-            {
-                _stream.SetLength(16L * 1024 * 1024);
-            }
+            WriteSized(_destination, 16L * 1024 * 1024);
             File.SetLastWriteTime(_destination, Older);
             AddGroup("group", Setting(_source, Path.GetDirectoryName(_destination), "Yes", _backup));
             Button _synchroniseNow = Find<Button>(Main, "btnSynchroniseNow");
@@ -162,10 +159,7 @@ namespace QuickSync.Tests
             string _second = Path.Combine(Folder("second"), "x.bin");
             foreach (string _path in new[] { _first, _second })
             {
-                using (FileStream _stream = File.Create(_path))
-                {
-                    _stream.SetLength(2L * 1024 * 1024);
-                }
+                WriteSized(_path, 2L * 1024 * 1024);
             }
             File.SetLastWriteTime(_second, Older);
             string _other = Path.Combine(Folder("other"), "y.txt");

@@ -203,10 +203,7 @@ namespace QuickSync.Tests
         public void ClosingMainWindowDuringRunAndAnsweringNoKeepsItOpen()
         {
             string _big = Path.Combine(Folder("source"), "big.bin");
-            using (FileStream _stream = File.Create(_big))
-            {
-                _stream.SetLength(512L * 1024 * 1024);
-            }
+            WriteSized(_big, 512L * 1024 * 1024);
             AddGroup("group", Setting(Path.GetDirectoryName(_big), Folder("destination")));
             WhenWindowOpens(w => Press(w, "No"));
 
@@ -224,10 +221,7 @@ namespace QuickSync.Tests
         {
             string _big = Path.Combine(Folder("source"), "big.bin");
             string _copy = Path.Combine(Folder("destination"), "big.bin");
-            using (FileStream _stream = File.Create(_big))
-            {
-                _stream.SetLength(512L * 1024 * 1024);
-            }
+            WriteSized(_big, 512L * 1024 * 1024);
             AddGroup("group", Setting(Path.GetDirectoryName(_big), Path.GetDirectoryName(_copy)));
             WhenWindowOpens(w => Press(w, "Yes"));
 
